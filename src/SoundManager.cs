@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Linq;
+using System.Collections;
 using System.Collections.Generic;
 
 [System.Serializable]
@@ -226,6 +227,16 @@ public class SoundManager : MonoBehaviour {
 
 		StopCoroutine("WaitPlay");
 		StartCoroutine("WaitPlay", str);
+	}
+
+	// Waits until the BGM of that name has stopped (its fade-out has freed the slot), then plays it again.
+	private IEnumerator WaitPlay( string str )
+	{
+		while( CheckPlay( str ) == true )
+		{
+			yield return null;
+		}
+		PlayBGM( str );
 	}
 
 	public bool FadeBGM( int uniqueNumber , float fadeTime= 1.0f )

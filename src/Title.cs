@@ -23,6 +23,19 @@ public class Title : MonoBehaviour {
 	private float time = 4;
 	private int count = 1;
 	
+	// The intro plays as soon as the title opens; OnStart2 skips it.
+	void Start() {
+		OnStart ();
+	}
+	// Normal mode begins with the tutorial (stage 0) until the tutorial is cleared.
+	void OnNormal() {
+		PlayerPrefs.SetInt ("Stage", PlayerPrefs.GetInt ("isTutorialClear") == 1 ? 1 : 0);
+		Application.LoadLevel ("Play");
+	}
+	void OnExtra() {
+		PlayerPrefs.SetInt ("Stage", 2);
+		Application.LoadLevel ("Play");
+	}
 	public void OnLock() {
 		Lock.SetActive (true);
 		LockFade.SetActive (true);

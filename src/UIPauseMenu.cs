@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Monad;
 
 /// <summary>
 /// Pause menu shown over gameplay; each button is wired by child path to a handler name in

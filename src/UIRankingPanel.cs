@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Monad;
 
 /// <summary>
 /// ランキング描画Panelの制御

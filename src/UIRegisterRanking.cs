@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Monad;
 using System.Text.RegularExpressions;
 
 /// <summary>

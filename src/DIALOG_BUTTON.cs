@@ -1,0 +1,5 @@
+public enum DIALOG_BUTTON
+{
+	YES,
+	NO,
+}

@@ -1,0 +1,26 @@
+// Stands in for UnityEngine.LayerMask: a set of layers as bits (bit n is layer n).
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		int m_Mask;
+
+		public int value
+		{
+			get { return m_Mask; }
+			set { m_Mask = value; }
+		}
+
+		public static implicit operator int(LayerMask mask)
+		{
+			return mask.m_Mask;
+		}
+
+		public static implicit operator LayerMask(int intVal)
+		{
+			LayerMask mask;
+			mask.m_Mask = intVal;
+			return mask;
+		}
+	}
+}
