@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UIAnchor: keeps its object at a side of the screen plus a relative offset
-// (a fraction of the screen size). With a uiCamera set, each frame the object is placed at that
-// screen point as seen by the camera, keeping its own z; without one the object is left where it is
+// (a fraction of the screen size). Each frame the object is placed at that screen point as seen by
+// uiCamera, keeping its own z. When uiCamera is not set, the first Camera among the object's parents
+// is used (NGUI puts anchors under the UI camera); with no camera at all the object stays where it is
 // and only the settings are kept.
 using UnityEngine;
 
@@ -46,7 +47,12 @@ public class UIAnchor : MonoBehaviour
 
 	void Update()
 	{
-		if (uiCamera == null) return;
+		if (uiCamera == null)
+		{
+			for (Transform t = transform.parent; t != null && uiCamera == null; t = t.parent)
+				uiCamera = t.GetComponent<Camera>();
+			if (uiCamera == null) return;
+		}
 		Vector2 p = sidePoint;
 		Vector3 screen = new Vector3((p.x + relativeOffset.x) * Screen.width, (p.y + relativeOffset.y) * Screen.height, 0f);
 		Vector3 world = uiCamera.ScreenToWorldPoint(screen);
