@@ -47,8 +47,8 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			MoveBodies();
-			s_Touching3D = Step3D(s_Touching3D);
-			s_Touching2D = Step2D(s_Touching2D);
+			s_Touching3D = StepKind(s_Touching3D, false);
+			s_Touching2D = StepKind(s_Touching2D, true);
 		}
 
 		static void MoveBodies()
@@ -66,22 +66,35 @@ namespace UnityEngine
 			}
 		}
 
-		static List<Contact> Step3D(List<Contact> previous)
+		// Colliders of one kind (3D or 2D) with their rigidbodies and world boxes.
+		static List<Contact> StepKind(List<Contact> previous, bool is2D)
 		{
-			List<Collider> colliders = new List<Collider>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			List<Component> colliders = new List<Component>();
+			List<Component> bodies = new List<Component>();
+			List<Bounds> boxes = new List<Bounds>();
+			if (is2D)
 			{
-				if (c != null && c.enabled && !c.isTrigger)
+				foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
+				{
+					if (c == null || !c.enabled || c.isTrigger)
+						continue;
 					colliders.Add(c);
+					bodies.Add(c.attachedRigidbody);
+					boxes.Add(c.bounds);
+				}
+			}
+			else
+			{
+				foreach (Collider c in Object.FindObjectsOfType<Collider>())
+				{
+					if (c == null || !c.enabled || c.isTrigger)
+						continue;
+					colliders.Add(c);
+					bodies.Add(c.attachedRigidbody);
+					boxes.Add(c.bounds);
+				}
 			}
 			int n = colliders.Count;
-			Rigidbody[] bodies = new Rigidbody[n];
-			Bounds[] boxes = new Bounds[n];
-			for (int i = 0; i < n; i++)
-			{
-				bodies[i] = colliders[i].attachedRigidbody;
-				boxes[i] = colliders[i].bounds;
-			}
 			List<Contact> current = new List<Contact>();
 			for (int i = 0; i < n; i++)
 			{
@@ -99,7 +112,7 @@ namespace UnityEngine
 						a = j;
 						b = i;
 					}
-					Contact contact = Overlap(colliders[a], boxes[a], colliders[b], boxes[b], 3);
+					Contact contact = Overlap(colliders[a], boxes[a], colliders[b], boxes[b], is2D ? 2 : 3);
 					if (contact != null)
 					{
 						contact.BodyA = bodies[a];
@@ -108,53 +121,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			Dispatch(previous, current, false);
-			return current;
-		}
-
-		static List<Contact> Step2D(List<Contact> previous)
-		{
-			List<Collider2D> colliders = new List<Collider2D>();
-			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
-			{
-				if (c != null && c.enabled && !c.isTrigger)
-					colliders.Add(c);
-			}
-			int n = colliders.Count;
-			Rigidbody2D[] bodies = new Rigidbody2D[n];
-			Bounds[] boxes = new Bounds[n];
-			for (int i = 0; i < n; i++)
-			{
-				bodies[i] = colliders[i].attachedRigidbody;
-				boxes[i] = colliders[i].bounds;
-			}
-			List<Contact> current = new List<Contact>();
-			for (int i = 0; i < n; i++)
-			{
-				for (int j = i + 1; j < n; j++)
-				{
-					if (bodies[i] == null && bodies[j] == null)
-						continue;
-					if (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j]))
-						continue;
-					if (colliders[i].gameObject == colliders[j].gameObject)
-						continue;
-					int a = i, b = j;
-					if (colliders[a].GetInstanceID() > colliders[b].GetInstanceID())
-					{
-						a = j;
-						b = i;
-					}
-					Contact contact = Overlap(colliders[a], boxes[a], colliders[b], boxes[b], 2);
-					if (contact != null)
-					{
-						contact.BodyA = bodies[a];
-						contact.BodyB = bodies[b];
-						current.Add(contact);
-					}
-				}
-			}
-			Dispatch(previous, current, true);
+			Dispatch(previous, current, is2D);
 			return current;
 		}
 
