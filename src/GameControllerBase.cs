@@ -25,7 +25,24 @@ public class GameControllerBase : MonoBehaviour
 		public int RankingReadNum = 100;
 	}
 
+	public enum SNS
+	{
+		TWITTER,
+		LINE,
+		WHATSAPP,
+		GOOGLE_PLUS,
+		FACEBOOK,
+	}
+
 	public static MARKET Market = MARKET.GOOGLE_PLAY;
+
+	// Share addresses in SNS order; {0} takes the escaped text. Facebook shares through its plug-in.
+	static readonly string[] m_ShareUrls = {
+		"https://twitter.com/intent/tweet?text={0}",
+		"http://line.me/R/msg/text/?{0}",
+		"whatsapp://send?text={0}",
+		"https://plus.google.com/share?text={0}",
+	};
 
 	[SerializeField]
 	private RankingModeInfo m_RankingMode = new RankingModeInfo();
@@ -114,6 +131,44 @@ public class GameControllerBase : MonoBehaviour
 			App.State.Change(ApplicationManager.STATE.MENU);
 			App.UI.FadeIn(null);
 		});
+	}
+
+	//----------------------------------------
+	//  Sharing
+
+	// The Share scene's buttons are named by their network and share the result of the run.
+	void OnPushShareButton(GameObject button)
+	{
+		Share((SNS)System.Enum.Parse(typeof(SNS), button.name), true);
+	}
+
+	public void Share(SNS network, bool result)
+	{
+		string message = null;
+		switch (network)
+		{
+		case SNS.TWITTER:
+			if (result) { OnRequestCreateResultTwitterMessage(); } else { OnRequestCreateTwitterMessage(); }
+			message = m_TwitterMessage;
+			break;
+		case SNS.LINE:
+			if (result) { OnRequestCreateResultLineMessage(); } else { OnRequestCreateLineMessage(); }
+			message = m_LineMessage;
+			break;
+		case SNS.WHATSAPP:
+			if (result) { OnRequestCreateResultWhatsAppMessage(); } else { OnRequestCreateWhatsAppMessage(); }
+			message = m_WhatsAppMessage;
+			break;
+		case SNS.GOOGLE_PLUS:
+			if (result) { OnRequestCreateResultGooglePlusMessage(); } else { OnRequestCreateGooglePlusMessage(); }
+			message = m_GooglePlusMessage;
+			break;
+		case SNS.FACEBOOK:
+			SendMessage("SetFaceBookData", SendMessageOptions.DontRequireReceiver);
+			if (result) { OnRequestCreateResultFacebookInfo(); } else { OnRequestCreateFacebookInfo(); }
+			return;
+		}
+		Application.OpenURL(string.Format(m_ShareUrls[(int)network], System.Uri.EscapeDataString(message)));
 	}
 
 	// A score that cannot be ranked is marked with the error score, so it is not sent.
