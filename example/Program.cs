@@ -141,6 +141,8 @@ public static class Program
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (label != null) { text += ", text \"" + label.text + "\""; }
 		if (sprite != null) { text += ", sprite " + sprite.spriteName + ", alpha " + sprite.alpha; }
+		AudioSource audio = go.GetComponent<AudioSource>();
+		if (audio != null) { text += ", sound " + (audio.isPlaying ? "playing" : "stopped") + ", volume " + audio.volume + ", pitch " + audio.pitch; }
 		Console.WriteLine(text);
 	}
 }

@@ -55,7 +55,7 @@ public class SoundManager : MonoBehaviour {
 	[SerializeField]
 	private GameObject	m_SESource = null;
 
-	private string[] m_LastBGMName = new string[(int)SOUND_KIND.MAX_BGM_NUM];
+	private string[] m_LastBGMName = Enumerable.Repeat(string.Empty, (int)SOUND_KIND.MAX_BGM_NUM).ToArray();
 
 	public GameObject GetAudioSource( SOUND_KIND kind )
 	{
@@ -456,14 +456,14 @@ public class SoundManager : MonoBehaviour {
 	public void PauseAll(bool flg)
 	{
 		if(!flg){
-			foreach (string name in m_LastBGMName)
+			for (var i = 0; i < m_LastBGMName.Length; i++)
 			{
-				FadeBGM(name, 0f, SOUND_KIND.BGM_00);
+				FadeBGM(m_LastBGMName[i], 0f, (SOUND_KIND)i);
 			}
 		}else{
-			foreach (string name in m_LastBGMName)
+			for (var i = 0; i < m_LastBGMName.Length; i++)
 			{
-				StopBGM(name, 0f, SOUND_KIND.BGM_00);
+				StopBGM(m_LastBGMName[i], 0f, (SOUND_KIND)i);
 			}
 		}
 	}
