@@ -10,6 +10,8 @@ public class ScoreController : MonoBehaviour {
 
 	//取得時間を蓄積
 	public static int time = 0;
+	// Coins taken this run, added on top of the distance.
+	private static int coinBonus = 0;
 
 	public Transform player1;
 
@@ -37,9 +39,8 @@ public class ScoreController : MonoBehaviour {
 			}
 			else
 			{
-				// The score is rebuilt from distance every step (loops times 100 plus x plus 50),
-				// so getCoin's +50 is overwritten on the next physics step.
-				time = MapGenerator.loopNum*100 + (int)player1.transform.position.x + 50;
+				// The score is rebuilt every step: loops times 100 plus x plus 50, plus the coins.
+				time = MapGenerator.loopNum*100 + (int)player1.transform.position.x + 50 + coinBonus;
 				score_lb.text = time.ToString("F0");
 			}
 
@@ -52,6 +53,7 @@ public class ScoreController : MonoBehaviour {
 
 	void init(){
 		time = 0;
+		coinBonus = 0;
 		// Throws when no Score object exists.
 		score_lb = GameObject.Find ("Score").GetComponent<UILabel>();	
 		score_lb.text = time.ToString("F0");
@@ -60,6 +62,7 @@ public class ScoreController : MonoBehaviour {
 
 	public static void getCoin(){
 		time += 50;
+		coinBonus += 50;
 	}
 
 	//ここだけほかクラスでダメなのでごまかしで
