@@ -46,4 +46,13 @@ public class ApplicationManager : Singleton<ApplicationManager>
 	{
 		m_StateManager.Change(STATE.MENU);
 	}
+
+	// A game scene loaded again while the app lasts (a retry or the title from the Pause scene) starts from the menu.
+	void OnLevelWasLoaded(int level)
+	{
+		if (App.GameControl != null)
+		{
+			m_StateManager.Change(STATE.MENU);
+		}
+	}
 }

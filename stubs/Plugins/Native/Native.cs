@@ -98,6 +98,7 @@ public static class Native
 	public static void enableAds(bool enable)
 	{
 		AdsEnabled = enable;
+		System.Console.WriteLine("Native.enableAds: " + enable);
 	}
 
 	public static int getInstalledBrarovikApplicationCount()

@@ -411,6 +411,7 @@ namespace UnityEngine
 			if (SceneLoader == null) return;
 			try { SceneLoader(name, additive); }
 			catch (Exception e) { Debug.LogException(e); }
+			if (!additive) SendToAll("OnLevelWasLoaded", 0);
 		}
 
 		// ---- coroutines ----
