@@ -12,6 +12,7 @@ using UnityEngine;
 public static class Program
 {
 	static readonly List<Vector2> m_Touches = new List<Vector2>();
+	static RankingServer m_Server;
 
 	public static int Main(string[] args)
 	{
@@ -21,6 +22,7 @@ public static class Program
 		{
 			server = new RankingServer();
 			server.Start();
+			m_Server = server;
 			apiUrl = server.Url;
 		}
 		Start(apiUrl, Environment.GetEnvironmentVariable("SAVE_DIR") ?? "save");
@@ -80,8 +82,20 @@ public static class Program
 		case "show":
 			Show(rest);
 			break;
+		case "type":
+			Type(rest);
+			break;
 		case "pref":
 			Console.WriteLine(rest + " = " + (PlayerPrefs.HasKey(rest) ? Pref(rest) : "(none)"));
+			break;
+		case "userkey":
+			// the phone hands the app another user key
+			Native.UserKey = words[1];
+			Native.getUserKey();
+			break;
+		case "server":
+			// "server stop": the stand-in ranking server goes away
+			if (words[1] == "stop" && m_Server != null) { m_Server.Stop(); }
 			break;
 		case "network":
 			Native.Network = words[1] == "on";
@@ -126,6 +140,22 @@ public static class Program
 			return;
 		}
 		button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// "PATH = TEXT" types the text into the input field at that path.
+	/// </summary>
+	public static void Type(string rest)
+	{
+		int split = rest.IndexOf(" =");
+		GameObject go = split < 0 ? null : GameObject.Find(rest.Substring(0, split));
+		UIInput input = go == null ? null : go.GetComponent<UIInput>();
+		if (input == null)
+		{
+			Console.WriteLine("No input at " + rest);
+			return;
+		}
+		input.text = rest.Substring(split + 2).Trim();
 	}
 
 	public static void Show(string path)

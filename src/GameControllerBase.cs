@@ -116,14 +116,14 @@ public class GameControllerBase : MonoBehaviour
 		});
 	}
 
-	// A score that cannot be ranked is marked with the error score, so it is not sent.
+	// A point not reached in play (none yet, or below zero) is marked with the error score, so it is not sent.
 	private void OnRequestCreateRankingData()
 	{
-		if (SaveData.SystemSaveData.CurrentRankingPoint < 0)
+		if (SaveData.SystemSaveData.CurrentRankingPoint <= 0)
 		{
 			SaveData.SystemSaveData.CurrentRankingPoint = RankingController.ERROR_SCORE;
 		}
-		if (SaveData.SystemSaveData.CurrentRankingPoint2 < 0)
+		if (SaveData.SystemSaveData.CurrentRankingPoint2 <= 0)
 		{
 			SaveData.SystemSaveData.CurrentRankingPoint2 = RankingController.ERROR_SCORE;
 		}

@@ -654,6 +654,14 @@ public class RankingController : MonoBehaviour
 
 		string url = Property.ApiUrl;
 
+		// the hard ranking is kept first: the hard tab marks my row with it
+		StartCoroutine( GetRankingData2( url + "ranking/get",
+									userKey, os,
+									App.GameControl.RankingMode.APP_ID,
+									rankingId,
+									(int)type,
+									order.ToString(),
+									limit ) );
 		StartCoroutine( GetRankingData( url + "ranking/get",
 									userKey, os,
 									App.GameControl.RankingMode.APP_ID,

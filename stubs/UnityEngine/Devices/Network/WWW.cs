@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.WWW: an HTTP request made with .NET's HttpClient. It starts when the
 // object is made (GET, or POST of a WWWForm); a coroutine that yields it waits until it is done.
 // On failure `error` holds the exception message or "<status code> <reason>" and `text` is "".
+// While Native.Network is off every request fails.
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -65,6 +66,9 @@ namespace UnityEngine
 			{
 				try
 				{
+					// an offline phone reaches no server
+					if (!global::Native.Network)
+						throw new HttpRequestException("Network is unreachable");
 					using (HttpRequestMessage request = makeRequest())
 					using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
 					{
