@@ -62,12 +62,13 @@ namespace UnityEngine
 
 		Task Run(Func<HttpRequestMessage> makeRequest)
 		{
+			// an offline phone reaches no server
+			bool offline = !global::Native.Network;
 			return Task.Run(async () =>
 			{
 				try
 				{
-					// an offline phone reaches no server
-					if (!global::Native.Network)
+					if (offline)
 						throw new HttpRequestException("Network is unreachable");
 					using (HttpRequestMessage request = makeRequest())
 					using (HttpResponseMessage response = await s_Client.SendAsync(request).ConfigureAwait(false))
