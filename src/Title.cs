@@ -43,10 +43,11 @@ public class Title : MonoBehaviour {
 		iTween.ScaleTo (LockFade,iTween.Hash ("x",1f,"y",1f,"time",0.5f));
 	}
 	/// <summary>
-	/// Skips the intro: removes the intro objects and shows the logo at once. The null checks cover
-	/// objects already destroyed by the intro's own timers.
+	/// Skips the intro: stops its timers, removes the intro objects and shows the logo at once. The null
+	/// checks cover objects already destroyed by the intro's own timers.
 	/// </summary>
 	public void OnStart2() {
+		CancelInvoke ();
 		Lock.SetActive (false);
 		LockFade.SetActive (false);
 		spriteLogo.alpha = 1;

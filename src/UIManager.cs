@@ -50,11 +50,15 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the result screen with the given score.
+	/// Shows the result screen with the given score; a clear shows as the tutorial's clear (clear ribbons, five stars).
 	/// </summary>
 	public void CreateResult(string value, int level, bool clear)
 	{
 		PlayerPrefs.SetInt("Score", int.Parse(value));
+		if (clear)
+		{
+			PlayerPrefs.SetInt("Stage", 0);
+		}
 		PlayerPrefs.SetInt("ResultState", 1);
 		m_GameOver.Open();
 	}
