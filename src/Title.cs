@@ -27,9 +27,11 @@ public class Title : MonoBehaviour {
 	void Start() {
 		OnStart ();
 	}
-	// Normal mode begins with the tutorial (stage 0) until the tutorial is cleared.
+	// Normal mode begins with the tutorial (stage 0) until it is cleared; the play state stores IsNormalClear
+	// on the first play, which is the tutorial's how-to.
 	void OnNormal() {
-		PlayerPrefs.SetInt ("Stage", PlayerPrefs.GetInt ("isTutorialClear") == 1 ? 1 : 0);
+		bool tutorialDone = PlayerPrefs.GetInt ("isTutorialClear") == 1 || PlayerPrefs.HasKey ("IsNormalClear");
+		PlayerPrefs.SetInt ("Stage", tutorialDone ? 1 : 0);
 		Application.LoadLevel ("Play");
 	}
 	void OnExtra() {

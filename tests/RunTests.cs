@@ -121,7 +121,7 @@ public class RunTests
 	[Fact]
 	public void FirstRunOpensHowToAndWaitsForIt()
 	{
-		Harness.StartApp();
+		string save = Harness.StartApp();
 		Harness.StartRun();
 		Assert.Equal(GameController.STATE.PLAY, GameController.I.GetCurrentStateNo());
 		Assert.NotNull(Harness.Find("/ApplicationManager/UI Root/HowTo"));
@@ -133,6 +133,12 @@ public class RunTests
 		Harness.Frames(120);
 		Assert.True(P1.position.x > -50f);
 		Assert.Equal(-P1.position.x, P2.position.x, 3);
+
+		// The next start plays stage 1 without the how-to
+		Harness.StartApp(save);
+		Harness.StartRun();
+		Assert.Null(Harness.Find("/ApplicationManager/UI Root/HowTo"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Stage"));
 	}
 
 	[Fact]
