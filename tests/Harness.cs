@@ -57,6 +57,16 @@ public static class Harness
 		Frames(80);
 	}
 
+	// As wall.cs opens it after a miss.
+	public static void ShowResult(int stage, int score)
+	{
+		PlayerPrefs.SetInt("Stage", stage);
+		PlayerPrefs.SetInt("Score", score);
+		PlayerPrefs.SetInt("ResultState", 1);
+		App.UI.GameOver.Open();
+		Frames(1);
+	}
+
 	public static void Frames(int count)
 	{
 		Engine.Step(count);

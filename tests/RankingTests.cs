@@ -32,11 +32,8 @@ public class RankingTests
 	// A result without playing.
 	static void Result(int stage, int score)
 	{
-		PlayerPrefs.SetInt("Stage", stage);
-		PlayerPrefs.SetInt("Score", score);
-		PlayerPrefs.SetInt("ResultState", 1);
-		App.UI.GameOver.Open();
-		Harness.Frames(3);
+		Harness.ShowResult(stage, score);
+		Harness.Frames(2);
 		App.UI.GameOver.Close();
 	}
 

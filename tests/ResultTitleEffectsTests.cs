@@ -15,15 +15,6 @@ public class ResultTitleEffectsTests
 		Harness.Frames(5);
 	}
 
-	// As wall.cs opens it after a miss.
-	static void ShowResult(int stage, int score)
-	{
-		PlayerPrefs.SetInt("Stage", stage);
-		PlayerPrefs.SetInt("Score", score);
-		PlayerPrefs.SetInt("ResultState", 1);
-		App.UI.GameOver.Open();
-		Harness.Frames(1);
-	}
 
 	static bool Shown(string path)
 	{
@@ -50,7 +41,7 @@ public class ResultTitleEffectsTests
 	{
 		StartInRun();
 		AudioSource se = Harness.Find("/newSEController").GetComponent<AudioSource>();
-		ShowResult(1, 350);
+		Harness.ShowResult(1, 350);
 		Assert.Equal("350", Harness.Find(Screen + "Score").GetComponent<UILabel>().text);
 		Assert.True(Shown(Screen + "NewRecord") && Shown(Screen + "NewRecord2"));
 		Assert.Equal(350, PlayerPrefs.GetInt("HiScore"));
@@ -69,7 +60,7 @@ public class ResultTitleEffectsTests
 		Harness.Frames(80);
 		Assert.Equal(GameController.STATE.PLAY, GameController.I.GetCurrentStateNo());
 		Assert.False(Shown(Screen + "Score"));
-		ShowResult(1, 120);
+		Harness.ShowResult(1, 120);
 		Assert.Equal(2, Stars());
 		Assert.False(Shown(Screen + "NewRecord"));
 		Assert.Equal(350, PlayerPrefs.GetInt("HiScore"));
@@ -81,7 +72,7 @@ public class ResultTitleEffectsTests
 		StartInRun();
 		foreach (var (score, stars) in new[] { (0, 1), (99, 1), (100, 2), (199, 2), (200, 3), (299, 3), (300, 4), (499, 4), (500, 5), (40, 1) })
 		{
-			ShowResult(2, score);
+			Harness.ShowResult(2, score);
 			Assert.Equal(stars, Stars());
 		}
 		Assert.Equal(500, PlayerPrefs.GetInt("ExHighScore"));
@@ -89,12 +80,12 @@ public class ResultTitleEffectsTests
 		// Review: once on the first score over 200, once more at 100 or more after more than three plays
 		Assert.Equal(1, Native.ReviewCount);
 		SaveData.SystemSaveData.PlayCount = 4;
-		ShowResult(2, 100);
-		ShowResult(2, 100);
+		Harness.ShowResult(2, 100);
+		Harness.ShowResult(2, 100);
 		Assert.Equal(2, Native.ReviewCount);
 
 		// The tutorial: clear ribbons and five stars for any score, then stage 1
-		ShowResult(0, 10);
+		Harness.ShowResult(0, 10);
 		Assert.Equal(5, Stars());
 		Assert.Equal("Clear_Ribbon1", Harness.Find(Screen + "Ribbon1").GetComponent<UISprite>().spriteName);
 		Assert.True(Shown(Screen + "Button Next") && !Shown(Screen + "Button Retry"));
@@ -107,14 +98,14 @@ public class ResultTitleEffectsTests
 	{
 		StartInRun();
 		AudioSource se = Harness.Find("/newSEController").GetComponent<AudioSource>();
-		ShowResult(2, 600);
-		ShowResult(1, 499);
+		Harness.ShowResult(2, 600);
+		Harness.ShowResult(1, 499);
 		Harness.Frames(60);
 		Assert.False(Shown(Screen + "Unlock"));
 		Assert.Equal(0, PlayerPrefs.GetInt("IsNormalClear"));
 
 		int sounds = se.OneShots.Count;
-		ShowResult(1, 520);
+		Harness.ShowResult(1, 520);
 		Assert.True(Shown(Screen + "Unlock") && Shown(Screen + "Fire"));
 		Assert.Equal(1, PlayerPrefs.GetInt("IsNormalClear"));
 		Harness.Frames(60);
@@ -124,7 +115,7 @@ public class ResultTitleEffectsTests
 		Harness.Frames(13);
 		Assert.False(Shown(Screen + "Unlock"));
 
-		ShowResult(1, 530);
+		Harness.ShowResult(1, 530);
 		Assert.False(Shown(Screen + "Unlock"));
 		Application.LoadLevel("Title");
 		Harness.Frames(1);
