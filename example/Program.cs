@@ -16,14 +16,12 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		RankingServer server = null;
 		string apiUrl = Environment.GetEnvironmentVariable("RANKING_API_URL");
 		if (string.IsNullOrEmpty(apiUrl))
 		{
-			server = new RankingServer();
-			server.Start();
-			m_Server = server;
-			apiUrl = server.Url;
+			m_Server = new RankingServer();
+			m_Server.Start();
+			apiUrl = m_Server.Url;
 		}
 		Start(apiUrl, Environment.GetEnvironmentVariable("SAVE_DIR") ?? "save");
 
@@ -37,7 +35,7 @@ public static class Program
 			if (!Run(line)) { break; }
 		}
 		Engine.Quit();
-		if (server != null) { server.Stop(); }
+		if (m_Server != null) { m_Server.Stop(); }
 		return 0;
 	}
 
