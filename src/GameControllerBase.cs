@@ -168,17 +168,18 @@ public class GameControllerBase : MonoBehaviour
 			if (result) { OnRequestCreateResultFacebookInfo(); } else { OnRequestCreateFacebookInfo(); }
 			return;
 		}
+		if (RewardManager.I != null) RewardManager.I.SetSNSRewardMode();
 		Application.OpenURL(string.Format(m_ShareUrls[(int)network], System.Uri.EscapeDataString(message)));
 	}
 
-	// A point not reached in play (none yet, or below zero) is marked with the error score, so it is not sent.
+	// A point that cannot be a score (below zero) is marked with the error score, so it is not sent.
 	private void OnRequestCreateRankingData()
 	{
-		if (SaveData.SystemSaveData.CurrentRankingPoint <= 0)
+		if (SaveData.SystemSaveData.CurrentRankingPoint < 0)
 		{
 			SaveData.SystemSaveData.CurrentRankingPoint = RankingController.ERROR_SCORE;
 		}
-		if (SaveData.SystemSaveData.CurrentRankingPoint2 <= 0)
+		if (SaveData.SystemSaveData.CurrentRankingPoint2 < 0)
 		{
 			SaveData.SystemSaveData.CurrentRankingPoint2 = RankingController.ERROR_SCORE;
 		}

@@ -90,7 +90,13 @@ public class RankingTests
 		Assert.Null(Harness.Find(UI + "RegisterRanking"));
 		Assert.Equal(ApplicationManager.STATE.RANKING, App.State.CurrentStateNo);
 		Harness.Frames(40);
-		// the first send made the user
+		// the first send made the user, with 0 in both rankings
+		Assert.Equal("[FFFFFF]Player1[-] [FFFFFF]0[-]", Row(0));
+		Assert.Equal("SCORE : [FFFFFF]0[-]", Text("MyHighScore"));
+		Assert.Equal("RANK : [FFFFFF]1[-]", Text("MyRank"));
+		Push("Tab Hard");
+		Push("Button Weekly", 1);
+		Push("Button Top", 1);
 		Assert.Equal("[FFFFFF]Player1[-] [FFFFFF]0[-]", Row(0));
 		SaveData.SystemSaveData = new SaveData.SystemSaveField();
 		SaveData.Load();
@@ -120,8 +126,8 @@ public class RankingTests
 		Result(1, 150);
 		Harness.Tap(UI + "Menu/Button Ranking");
 		Harness.Frames(40);
-		// no hard point yet: nothing sent to the hard ranking
-		Assert.Contains("\"status\":false", Stored(1));
+		// no hard point yet: 0 is sent
+		Assert.Contains("Player1", Stored(1));
 		Assert.Equal("[FFFFFF]Player1[-] [FFFFFF]300[-]", Row(0));
 		Assert.Null(Row(1));
 		Assert.Equal("RANK : [FFFFFF]1[-]", Text("MyRank"));
@@ -186,8 +192,8 @@ public class RankingTests
 
 		Push("Tab Hard");
 		Assert.Equal("Hard 50", Row(0));
-		Assert.Null(Row(1));
-		Assert.Equal("RANK :[FFFFFF]OUT OF RANGE[-]", Text("MyRank"));
+		Assert.Equal("[FFFFFF]Player1[-] [FFFFFF]0[-]", Row(1));
+		Assert.Equal("RANK : [FFFFFF]2[-]", Text("MyRank"));
 		Push("Tab Normal");
 		Assert.Equal("U104 1104", Row(0));
 
@@ -208,6 +214,7 @@ public class RankingTests
 		for (int i = 1; i <= 11; ++i)
 		{
 			Send("w" + i, 100 * i, "W" + i, "-1");
+			Send("w" + i, 100 * i, "W" + i, "-1", 1);
 		}
 		Send("user-0001", 50, "Player1", "-1");
 		Harness.Frames(2);
