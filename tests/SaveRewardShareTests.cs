@@ -135,6 +135,8 @@ public class SaveRewardShareTests
 		GameController.I.SendMessage("OnShare");
 		Harness.Frames(40);
 		Harness.Tap("/Share/Scale/TWITTER");
+		// the post starts the SNS reward
+		Assert.NotEqual(default(DateTime), SaveData.SystemSaveData.SNSPostDate);
 		string prefix = "https://twitter.com/intent/tweet?text=";
 		Assert.StartsWith(prefix, Application.OpenedURLs.Last());
 		string text = Uri.UnescapeDataString(Application.OpenedURLs.Last().Substring(prefix.Length));
