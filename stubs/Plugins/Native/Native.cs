@@ -109,11 +109,13 @@ public static class Native
 	public static void registerLocalNotification(int id, string title, string message, int delaySeconds)
 	{
 		Notifications.Add(new Notification { id = id, title = title, message = message, delaySeconds = delaySeconds });
+		System.Console.WriteLine("Native.registerLocalNotification: " + title + " / " + message + " / " + delaySeconds);
 	}
 
 	public static void TrackPageView(string path)
 	{
 		TrackedPages.Add(path);
+		System.Console.WriteLine("Native.TrackPageView: " + path);
 	}
 
 	public static void goReview()
