@@ -101,12 +101,12 @@ public class ResultTitleEffectsTests
 		Harness.ShowResult(2, 600);
 		Harness.ShowResult(1, 499);
 		Harness.Frames(60);
-		Assert.False(Shown(Screen + "Unlock"));
+		Assert.False(Shown(Screen + "Unlock") || Shown(Screen + "UnlockFade"));
 		Assert.Equal(0, PlayerPrefs.GetInt("IsNormalClear"));
 
 		int sounds = se.OneShots.Count;
 		Harness.ShowResult(1, 520);
-		Assert.True(Shown(Screen + "Unlock") && Shown(Screen + "Fire"));
+		Assert.True(Shown(Screen + "Unlock") && Shown(Screen + "UnlockFade") && Shown(Screen + "Fire"));
 		Assert.Equal(1, PlayerPrefs.GetInt("IsNormalClear"));
 		Harness.Frames(60);
 		Assert.False(Shown(Screen + "Fire"));
@@ -201,7 +201,7 @@ public class ResultTitleEffectsTests
 		Harness.Tap("/Title/Lock/Button Back");
 		Harness.Frames(13);
 		Assert.False(Shown("/Title/Lock") || Shown("/Title/LockFade"));
-		Harness.Find("/Title").SendMessage("OnNormalLock");
+		Harness.Tap("/Title/Button Normal Lock");
 		Harness.Frames(61);
 		Assert.Equal(1f, Scale("/LockNormal/Scale"), 3);
 	}
