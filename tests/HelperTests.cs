@@ -202,7 +202,7 @@ public class HelperTests
 		Engine.Reset();
 		RSCircle circle = new GameObject("Circle").AddComponent<RSCircle>();
 		RageSpline rs = circle.GetComponent<RageSpline>();
-		for (int i = 0; i < 4; i++) rs.AddPoint(Vector3.zero);
+		for (int i = 0; i < 4; i++) rs.AddPoint(Vector3.zero, Vector3.zero, Vector3.zero);
 		circle.SetCircle(2, 0.5f);
 		Near(V(-2, 0), rs.GetPosition(1));
 		Circle(rs, 2, 0.5f, 0.5f);
@@ -217,7 +217,7 @@ public class HelperTests
 
 		GameObject go = new GameObject("Helper");
 		RageSpline hs = go.AddComponent<RageSpline>();
-		for (int i = 0; i < 4; i++) hs.AddPoint(Vector3.one);
+		for (int i = 0; i < 4; i++) hs.AddPoint(Vector3.one, Vector3.zero, Vector3.zero);
 		RageSplineHelper helper = go.AddComponent<RageSplineHelper>();
 		helper.AnchorLength = 1;
 		helper.OnDrawGizmos();
@@ -308,7 +308,7 @@ public class HelperTests
 		Engine.Step();
 		Assert.True(attached == null && axe.transform.parent == hand.transform && hand.transform.childCount == 1);
 
-		eq.Unequip(InvBaseItem.Slot.Weapon);
+		eq.Replace(InvBaseItem.Slot.Weapon, null);
 		new GameObject("Random").AddComponent<EquipRandomItem>().equipment = eq;
 		GameObject.Find("Random").SendMessage("OnClick");
 		InvGameItem held = eq.GetItem(InvBaseItem.Slot.Weapon);

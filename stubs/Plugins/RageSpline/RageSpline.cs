@@ -45,12 +45,6 @@ public class RageSpline : MonoBehaviour
 		p.outCtrl = outCtrl;
 	}
 
-	/// <summary>Moves the point, keeping its handles.</summary>
-	public void SetPoint(int index, Vector3 position)
-	{
-		points[index].position = position;
-	}
-
 	public Vector3 GetPosition(int index)
 	{
 		return points[index].position;
@@ -68,34 +62,11 @@ public class RageSpline : MonoBehaviour
 		return points[index].outCtrl;
 	}
 
-	/// <summary>The in handle in the object's local space (point plus handle).</summary>
-	public Vector3 GetInControlPosition(int index)
-	{
-		return points[index].position + points[index].inCtrl;
-	}
-
-	/// <summary>The out handle in the object's local space (point plus handle).</summary>
-	public Vector3 GetOutControlPosition(int index)
-	{
-		return points[index].position + points[index].outCtrl;
-	}
-
 	/// <summary>Adds a point at the end of the outline; returns its index.</summary>
 	public int AddPoint(Vector3 position, Vector3 inCtrl, Vector3 outCtrl)
 	{
 		points.Add(new Point(position, inCtrl, outCtrl));
 		return points.Count - 1;
-	}
-
-	/// <summary>Adds a point without handles at the end of the outline; returns its index.</summary>
-	public int AddPoint(Vector3 position)
-	{
-		return AddPoint(position, Vector3.zero, Vector3.zero);
-	}
-
-	public void ClearPoints()
-	{
-		points.Clear();
 	}
 
 	/// <summary>Would rebuild the mesh; here it counts the call.</summary>

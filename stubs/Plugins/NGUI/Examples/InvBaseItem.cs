@@ -22,12 +22,10 @@ public class InvBaseItem
 	/// <summary>The item's id within its database (the low 16 bits of a full item id).</summary>
 	public int id16;
 	public string name;
-	public string description;
 	public Slot slot = Slot.None;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 50;
 	/// <summary>The model put on an attachment point of the item's slot when it is equipped.</summary>
 	public GameObject attachment;
 	public Color color = Color.white;
-	public string iconName = "";
 }

@@ -10,27 +10,11 @@ public class InvEquipment : MonoBehaviour
 {
 	InvGameItem[] mItems = new InvGameItem[(int)InvBaseItem.Slot._LastDoNotUse - 1];
 
-	/// <summary>The items by slot (index = slot - 1); null where nothing is worn.</summary>
-	public InvGameItem[] equippedItems { get { return mItems; } }
-
 	/// <summary>Puts the item in its kind's slot; returns the item that was there before.</summary>
 	public InvGameItem Equip(InvGameItem item)
 	{
 		if (item == null || item.baseItem == null) return null;
 		return Replace(item.baseItem.slot, item);
-	}
-
-	/// <summary>Takes the item off if it is worn; returns it (null when it was not worn).</summary>
-	public InvGameItem Unequip(InvGameItem item)
-	{
-		if (item == null || item.baseItem == null || !HasEquipped(item)) return null;
-		return Replace(item.baseItem.slot, null);
-	}
-
-	/// <summary>Empties the slot; returns what was in it.</summary>
-	public InvGameItem Unequip(InvBaseItem.Slot slot)
-	{
-		return Replace(slot, null);
 	}
 
 	/// <summary>
@@ -56,19 +40,6 @@ public class InvEquipment : MonoBehaviour
 	public InvGameItem GetItem(InvBaseItem.Slot slot)
 	{
 		return IsRealSlot(slot) ? mItems[(int)slot - 1] : null;
-	}
-
-	public bool HasEquipped(InvGameItem item)
-	{
-		if (item == null) return false;
-		foreach (InvGameItem worn in mItems)
-			if (worn == item) return true;
-		return false;
-	}
-
-	public bool HasEquipped(InvBaseItem.Slot slot)
-	{
-		return GetItem(slot) != null;
 	}
 
 	static bool IsRealSlot(InvBaseItem.Slot slot)

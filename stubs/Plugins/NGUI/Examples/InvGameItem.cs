@@ -32,11 +32,6 @@ public class InvGameItem
 
 	InvGameItem() { }
 
-	public InvGameItem(int id)
-	{
-		this.id = id;
-	}
-
 	public InvGameItem(int id, InvBaseItem bi)
 	{
 		this.id = id;

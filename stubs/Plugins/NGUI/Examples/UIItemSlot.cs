@@ -1,13 +1,11 @@
 // Stand-in for NGUI's example inventory class UIItemSlot: the base of a clickable inventory slot
 // (the game's UIEquipmentSlot and UIStorageSlot say what the slot observes and how an item is put
 // in). Clicking a slot swaps the item being carried (mDraggedItem) with the slot's item; each frame
-// the slot shows its item's name on its label and its icon on its icon sprite.
+// the slot shows its item's name on its label.
 using UnityEngine;
 
 public abstract class UIItemSlot : MonoBehaviour
 {
-	public UISprite icon;
-	public UIWidget background;
 	public UILabel label;
 
 	/// <summary>The item picked up and carried by the pointer, shared by all slots; null when none.</summary>
@@ -39,20 +37,11 @@ public abstract class UIItemSlot : MonoBehaviour
 		if (mShown && item == mItem) return;
 		mShown = true;
 		mItem = item;
-		InvBaseItem bi = (item != null) ? item.baseItem : null;
-
 		if (label != null)
 		{
 			// The label's own text is shown while the slot is empty.
 			if (mEmptyText == null) mEmptyText = label.text ?? "";
 			label.text = (item != null && item.name != null) ? item.name : mEmptyText;
 		}
-		if (icon != null)
-		{
-			bool hasIcon = bi != null && !string.IsNullOrEmpty(bi.iconName);
-			icon.spriteName = hasIcon ? bi.iconName : "";
-			icon.enabled = hasIcon;
-		}
-		if (background != null && bi != null) background.color = bi.color;
 	}
 }
