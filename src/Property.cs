@@ -3,7 +3,7 @@ public static class Property
 	public static string BundleIdentifier = "com.example.duo";
 	
 	public static string DEVELOPMENT_API_URL = "http://stg.api.example/";
-	public static string PRODUCTION_API_URL = "http://api.example/";
+	public static string PRODUCTION_API_URL = "https://api.example/";
 	public static string SAVE_VERSION = "10000";
 	
 	public static bool release = true;

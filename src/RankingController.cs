@@ -256,14 +256,15 @@ public class RankingController : MonoBehaviour
 
 				m_JSONRankingData = new JSONObject( www.text );
 				rankingDataField = m_JSONRankingData.GetField( "rankingData" );
-				ranking_status = ( m_JSONRankingData.GetField( "status" ).b &&
+				ranking_status = ( string.IsNullOrEmpty( www.error ) && rankingDataField != null &&
+									m_JSONRankingData.GetField( "status" ).b &&
 									rankingDataField.keys.Contains( "rankingData" ) );
 
 				if( ranking_status )
 				{
 					in_rankingData = rankingDataField.GetField( "rankingData" );
 
-					int weekly_my_rank = System.Convert.ToInt32( rankingDataField.GetField( "userRanking" ).n );
+					int weekly_my_rank = rankingDataField.keys.Contains( "userRanking" ) ? System.Convert.ToInt32( rankingDataField.GetField( "userRanking" ).n ) : 0;
 
 					if( 0 < weekly_my_rank && weekly_my_rank <= 10 )
 					{
@@ -503,14 +504,15 @@ public class RankingController : MonoBehaviour
 
 				m_JSONRankingData = new JSONObject( www.text );
 				rankingDataField = m_JSONRankingData.GetField( "rankingData" );
-				ranking_status = ( m_JSONRankingData.GetField( "status" ).b &&
+				ranking_status = ( string.IsNullOrEmpty( www.error ) && rankingDataField != null &&
+									m_JSONRankingData.GetField( "status" ).b &&
 									rankingDataField.keys.Contains( "rankingData" ) );
 
 				if( ranking_status )
 				{
 					in_rankingData = rankingDataField.GetField( "rankingData" );
 
-					int weekly_my_rank = System.Convert.ToInt32( rankingDataField.GetField( "userRanking" ).n );
+					int weekly_my_rank = rankingDataField.keys.Contains( "userRanking" ) ? System.Convert.ToInt32( rankingDataField.GetField( "userRanking" ).n ) : 0;
 
 					if( 0 < weekly_my_rank && weekly_my_rank <= 10 )
 					{

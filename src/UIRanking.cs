@@ -394,7 +394,7 @@ public class UIRanking : UIController
 	{
 		ResetRankingDisp();
 		m_MyRankingButton.SetActiveButton(true);
-		ChangeRankingMode(m_MyRankingList);
+		ChangeRankingMode(rankingMode == 0 ? m_MyRankingList : m_MyRankingListHard);
 	}
 	
 	
@@ -402,7 +402,7 @@ public class UIRanking : UIController
 	{
 		ResetRankingDisp();
 		m_WeeklyButton.SetActiveButton(true);
-		ChangeRankingMode(m_WeeklyRankingList);
+		ChangeRankingMode(rankingMode == 0 ? m_WeeklyRankingList : m_WeeklyRankingListHard);
 	}
 	
 
@@ -412,7 +412,7 @@ public class UIRanking : UIController
 	{
 		ResetRankingDisp();
 		m_TopLankerButton.SetActiveButton(true);
-		ChangeRankingMode(m_Top100RankingList);
+		ChangeRankingMode(rankingMode == 0 ? m_Top100RankingList : m_Top100RankingListHard);
 	}
 	
 }

@@ -520,7 +520,11 @@ public class RankingServer : IDisposable
 				writer.WriteEndObject();
 			}
 			writer.WriteEndObject();
-			writer.WriteNumber( "userRanking", userRanking );
+			// a user without a place in this term gets no "userRanking"
+			if( userRanking > 0 )
+			{
+				writer.WriteNumber( "userRanking", userRanking );
+			}
 			writer.WriteEndObject();
 			writer.WriteEndObject();
 		} );

@@ -269,6 +269,7 @@ public class HelperTests
 		Property.release = true;
 		Property.init();
 		Assert.True(Property.SaveVersion() == "9999_" && !Property.debugLog && Property.ApiUrl == Property.PRODUCTION_API_URL);
+		Assert.StartsWith("https://", Property.ApiUrl);
 		Property.SAVE_VERSION = save;
 		Property.ApiUrl = url;
 		Property.release = release;

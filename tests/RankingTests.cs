@@ -204,6 +204,42 @@ public class RankingTests
 	}
 
 	[Fact]
+	public void ReadingWithoutAWeeklyPlace()
+	{
+		ToMenu("Player1");
+		Harness.Server.Clock = () => DateTime.UtcNow.AddDays(-8);
+		Send("user-0001", 300, "Player1", "-1");
+		Send("user-0001", 300, "Player1", "-1", 1);
+		Harness.Frames(2);
+		Harness.Server.Clock = null;
+		Send("w1", 200, "W1", "-1");
+		Send("w2", 100, "W2", "-1", 1);
+		Harness.Frames(2);
+		// the send is lost offline, the reading comes later
+		Native.Network = false;
+		Harness.Tap(UI + "Menu/Button Ranking");
+		Harness.Frames(40);
+		Native.Network = true;
+		Push("Tab Normal");
+		Assert.Equal("W1 200", Row(0));
+		Assert.Equal("RANK : [FFFFFF]1[-]", Text("MyRank"));
+		Push("Tab Hard");
+		Push("Button Top", 1);
+		Assert.Equal("[FFFFFF]Player1[-] [FFFFFF]300[-]", Row(0));
+
+		// a failed reading leaves the hard tab with the hard lists
+		Push("Tab Normal");
+		RankingServer stopped = new RankingServer();
+		stopped.Start();
+		Property.ApiUrl = stopped.Url;
+		stopped.Stop();
+		Push("Tab Hard");
+		Property.ApiUrl = Harness.Server.Url;
+		Push("Button Weekly", 1);
+		Assert.Equal("W2 100", Row(0));
+	}
+
+	[Fact]
 	public void TrackRecordRules()
 	{
 		ToMenu("Player1");
