@@ -108,10 +108,10 @@ public static class Common {
 		segPos = seg2 - seg1;
 		targetPos = pos - seg1;
 		cross = Vector3.Cross (segPos, targetPos);
-		// A magnitude is never negative, so this always returns 1.
-		if (cross.magnitude >= 0) {
+		// The sign of z gives the side in the x-y plane; zero counts as the positive side.
+		if (cross.z > 0) {
 			return 1;
-		} else if (cross.magnitude <= 0) {
+		} else if (cross.z < 0) {
 			return 0;
 		} else {
 			return 1;
@@ -211,8 +211,7 @@ public static class Common {
 	//ダイスを転がしたケース
 	public static int Dice(int[] data,int length){
 
-		// Starts at 1, not 0, so spot can reach the full weight total.
-		int sum = 1;
+		int sum = 0;
 		// length -1 means use the whole array.
 		if(length == -1){
 			length = data.Length;
@@ -220,7 +219,7 @@ public static class Common {
 		for(int i=0;i<length;i++){
 			sum += data[i];
 		}
-		// Weighted pick. Example: weights {1,3} give sum 5 and spot 0..5.
+		// Weighted pick. Example: weights {1,3} give sum 4 and spot 0..3 (4 only when the roll is exactly 1).
 		int spot = (int)(Random.Range(0.0f,1.0f) *(float)sum);
 		sum = 0;
 		int num = -1;
@@ -228,7 +227,7 @@ public static class Common {
 			sum += data[i];
 			// Zero weights are skipped unless on the last index, which is always the fallback;
 			// returns -1 only when length is 0.
-			if(sum >= spot&&data[i] > 0 || i >=length -1){
+			if(sum > spot&&data[i] > 0 || i >=length -1){
 				num = i;
 				break;
 			}
@@ -586,8 +585,7 @@ public static class Common {
 		AnimationClip clip = null;
 		clip = anim.GetClip(name);
 		if(clip != null){
-			// Always sets ClampForever, whatever mode is passed.
-			clip.wrapMode = WrapMode.ClampForever;
+			clip.wrapMode = mode;
 			return true;
 		}
 		return false;

@@ -27,7 +27,7 @@ public class HelperTests
 		Assert.True(Common.CalcIntersectionPoint(Vector3.zero, V(2, 2, 5), V(0, 2), V(2, 0), ref cross) && cross == V(1, 1));
 		Assert.False(Common.CalcIntersectionPoint(Vector3.zero, Vector3.right, Vector3.up, V(1, 1), ref cross));
 		Assert.True(Common.PointPolySide(Vector3.right, Vector3.zero, Vector3.right) == 1 && Common.PointPolySide(Vector3.left, Vector3.zero, Vector3.right) == 0
-			&& Common.PointLineSide(Vector3.up, Vector3.zero, Vector3.right) == 1 && Common.PointLineSideFloat(Vector3.up, Vector3.zero, V(2, 0)) == 2f);
+			&& Common.PointLineSide(Vector3.up, Vector3.zero, Vector3.right) == 1 && Common.PointLineSide(Vector3.down, Vector3.zero, Vector3.right) == 0 && Common.PointLineSideFloat(Vector3.up, Vector3.zero, V(2, 0)) == 2f);
 		Near(Vector3.up, Common.GetWorldUpper(V(3, 2), Vector3.zero, Vector3.right));
 		Near(Vector3.forward, Common.GetWorldFoward(Vector3.up, Vector3.one, Vector3.right));
 		Assert.True(Common.GetCalcUpper(V(4, -3), V(0, 1), false, ref up, ref fwd) && up == Vector3.down && fwd == Vector3.back);
@@ -57,6 +57,9 @@ public class HelperTests
 		for (int n = 0; n < 10000; n++) counts[Common.Dice(weights, -1)]++;
 		Assert.True(counts[0] > 850 && counts[0] < 1250 && counts[1] > 2750 && counts[1] < 3250 && counts[2] == 0 && counts[3] > 5700 && counts[3] < 6300);
 		Assert.Equal(-1, Common.Dice(weights, 0));
+		int ones = 0;
+		for (int n = 0; n < 10000; n++) if (Common.Dice(new[] { 1, 3 }, -1) == 0) ones++;
+		Assert.InRange(ones, 2250, 2750);
 	}
 
 	[Fact]
@@ -149,7 +152,7 @@ public class HelperTests
 		Assert.False(Common.IsAnimFinish(anim, "run"));
 		Engine.Step(25);
 		Assert.True(Common.IsAnimFinish(anim, "run"));
-		Assert.True(Common.SetAnimationMode(ref anim, "run", WrapMode.Loop) && clip.wrapMode == WrapMode.ClampForever);
+		Assert.True(Common.SetAnimationMode(ref anim, "run", WrapMode.Loop) && clip.wrapMode == WrapMode.Loop);
 		anim.Play("run");
 		Engine.Step(35);
 		Assert.True(anim.isPlaying && Common.IsAnimFinish(anim, "run"));
