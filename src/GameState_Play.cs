@@ -569,8 +569,8 @@ public class GameState_Play : State<GameController>
             }
         }
 
-        // Resumes the tutorial when the pause is lifted.
-        if (gamePhase == 9 && GameController.CheckPause() == false)
+        // Resumes the tutorial, also after a hint step, when the pause is lifted.
+        if ((gamePhase == 9 || gamePhase == 11 || gamePhase == 13) && GameController.CheckPause() == false)
         {
             gamePhase = 10;
             sc.SendMessage("setIsPlaying", true);

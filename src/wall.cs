@@ -9,7 +9,6 @@ public class wall : MonoBehaviour {
 	public GameObject warning;
 	private GameObject[] ins;
 	public float RotationSpeed;
-	Collision other2;
 	string id;
 	int maxNum;
 	int num;
@@ -35,16 +34,13 @@ public class wall : MonoBehaviour {
 			return;
 		}
 		if (other.gameObject.tag == "Player_ball") {
-			// The last colliding player is kept for GameOver, which reads it after its 0.2 s
-			// delay.
-			other2 = other;
 			// Only the first hit schedules the game-over screen. GameOver itself still starts on
 			// every hit.
 			if (!GameState_Play.missFlag) {
 				GameState_Play.missFlag = true;
 				StartCoroutine ("Wait");
 			}
-			StartCoroutine ("GameOver");
+			StartCoroutine ("GameOver", other);
 
 			// ハイスコアを保存
 			PlayerPrefs.SetInt ("Score", ScoreController.time);
@@ -85,7 +81,7 @@ public class wall : MonoBehaviour {
 
 		}
 	}
-	IEnumerator GameOver(){
+	IEnumerator GameOver(Collision other2){
 		yield return new WaitForSeconds (0.2f);
 		// ハイスコアを保存
 		if (PlayerPrefs.GetInt ("Stage", 0) != 0) {
