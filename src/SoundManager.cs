@@ -242,6 +242,7 @@ public class SoundManager : MonoBehaviour {
 	public bool FadeBGM( int uniqueNumber , float fadeTime= 1.0f )
 	{
 		var key = GetBGMKey(uniqueNumber);
+		if( key == null ) return false;
 		return FadeBGM( key, fadeTime, SOUND_KIND.BGM_00 );
 	}
 
@@ -354,7 +355,7 @@ public class SoundManager : MonoBehaviour {
 		if( workObject == null ) return ret;
 		
 		if( workObject.Init( m_SESource ) == false ) return ret;
-		if( workObject.Play( SOUND_KIND.MAX_BGM_NUM ,key,  setting.Clip, fadeTime, setting.Volume, loop  ) == false ) return ret;
+		if( workObject.Play( SOUND_KIND.MAX_BGM_NUM ,key,  setting.Clip, fadeTime, volume < 0.0f ? setting.Volume : volume, loop  ) == false ) return ret;
 		
 		return workObject.GetHandle();
 	}
@@ -363,7 +364,7 @@ public class SoundManager : MonoBehaviour {
 	{
 		for( var i = 0 ; i < m_Object.Length ; i ++ )
 		{
-			if(m_Object[i] == null) continue;
+			if(m_Object[i] == null || m_Object[i].IsReady()) continue;
 			if(m_Object[i].GetHandle() == handle)
 			{
 				return m_Object[i];
@@ -413,6 +414,7 @@ public class SoundManager : MonoBehaviour {
 	public bool SetPitch(string str, float pitch)
 	{
 		SoundObject	obj = null;
+		bool ret = false;
 	
 		for( var i = 0 ; i < m_Object.Length ; i ++ )
 		{
@@ -422,10 +424,11 @@ public class SoundManager : MonoBehaviour {
 			if( obj.IsSoundName( str ) == true )
 			{
 				obj.SetPitch( pitch );
+				ret = true;
 			}
 		}
 		
-		return false;
+		return ret;
 	}
 
 	public bool PauseSE( int handle, bool pause )
@@ -585,7 +588,7 @@ public class SoundManager : MonoBehaviour {
 		setting.Volume = volume;
 		// The handle is the key's hash, which FadeBGM(int) uses to find the key.
 		setting.UniqueNumber = key.GetHashCode();
-		// Add throws if the key is already loaded, so each key can be loaded only once.
+		// Add throws if the key is already loaded, so a key can be loaded again only after its release.
 		buff.Add(key, setting);
 		isSound = true;
 		if(isSound == false)
@@ -605,9 +608,8 @@ public class SoundManager : MonoBehaviour {
 	private bool Release( string str, ref Dictionary<string ,SoundSetting> buff)
 	{
 		if(!buff.ContainsKey(str))	return false;
-		// Only the clip is cleared and the entry stays, so a later Load of the same key throws and
-		// play calls fail on the null clip.
-		buff[str].Clip = null;
+		// The entry is removed, so play calls fail until the key is loaded again.
+		buff.Remove(str);
 		return true;
 	}
 

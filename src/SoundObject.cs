@@ -23,8 +23,7 @@ public class SoundObject{
 	private AudioSource	m_AudioSource;			// 再生
 	private STATE	m_State;					// 現在の状態
 	/// <summary>
-	/// Captured only when the source was playing at pause time. Otherwise it keeps READY, and
-	/// resuming restores that.
+	/// Captured when a playing source is paused; resuming restores it.
 	/// </summary>
 	private STATE	m_PrevState;				// ポーズ前の状態
 	private float	m_Volume;					// 再生時のボリューム
@@ -39,6 +38,7 @@ public class SoundObject{
 	private float	m_PlayTime;					// 再生時間
 	private float	m_TimeLength;				// 全体の再生時間
 	private AudioClip	m_Fade2Clip;			// 切り替え後再生予定のクリップ
+	private float	m_Fade2Volume;				// volume of the clip after the switch
 	
 	private string m_Key;						// サウンドを再生する際の名前
 
@@ -121,8 +121,8 @@ public class SoundObject{
 	
 	// ポーズフラグ
 	public void Pause(bool flg){
-		// Pausing moves to PAUSE even if the source was not playing. In that case m_PrevState
-		// stays READY, so a later resume plays and sets READY.
+		// Only a playing source moves to PAUSE; a sound that is not playing keeps its state, so it
+		// is neither restarted nor left unmanaged on resume.
 		if( flg ) {
 			if( IsReady() ) {
 				return;
@@ -130,8 +130,8 @@ public class SoundObject{
 			if( m_AudioSource.isPlaying ) {
 				m_PrevState = m_State;
 				m_AudioSource.Pause();
+				SetState(STATE.PAUSE);
 			}
-			SetState(STATE.PAUSE);
 		} else {
 			if( m_State != STATE.PAUSE ) {
 				return;
@@ -243,6 +243,7 @@ public class SoundObject{
 			m_TimeLength = clip.length;
 			m_AudioSource.PlayOneShot(clip, m_Volume);		
 		} else {
+			m_OneShotFlag = false;
 			// 再生
 			m_AudioSource.Play();
 		}
@@ -334,11 +335,12 @@ public class SoundObject{
 			return true;
 		}
 
-		// Otherwise the current clip fades out over fadeTime. Then m_Fade2Clip plays, fading in
-		// over the same time.
+		// Otherwise the current clip fades out from its current volume over fadeTime. Then
+		// m_Fade2Clip plays, fading in to volume over the same time.
 		m_FadeTime = fadeTime;
 		m_FadeTimeMax = m_FadeTime;
-		m_VolumeMax = volume;
+		m_VolumeMax = m_Volume;
+		m_Fade2Volume = volume;
 		m_Fade2Clip = clip;
 		m_Key = str;
 		
@@ -474,7 +476,7 @@ public class SoundObject{
 		if( m_FadeTime <= 0.0f ) {
 			// Restarts with the stored kind and fade time, so the new clip fades in. Playback is
 			// always looped.
-			if(Play(m_SoundKind, m_Key, m_Fade2Clip, m_FadeTimeMax, m_VolumeMax, true) == false) {
+			if(Play(m_SoundKind, m_Key, m_Fade2Clip, m_FadeTimeMax, m_Fade2Volume, true) == false) {
 				Release();			
 			}
 		}

@@ -42,7 +42,7 @@ public class SoundTests
 		Assert.True(sound.LoadBGM("Other", "other", 0.5f));
 		Assert.True(sound.FadeBGM("Other", 1f));
 		Harness.Frames(30);
-		Assert.True(sound.GetVolume(handle) < 0.3f);
+		Assert.Equal(0.4f, sound.GetVolume(handle), 2);
 		Harness.Frames(31);
 		Assert.Equal("other", source.clip.name);
 		Harness.Frames(61);
@@ -79,6 +79,22 @@ public class SoundTests
 		Assert.True(sound.CheckPlay("Game"));
 		sound.StopAll();
 		Assert.False(sound.CheckPlay("Game"));
+
+		// PauseAll keeps a BGM on its own channel; a number no key has fades nothing
+		sound.PlayBGM("Game", 0f, SoundManager.SOUND_KIND.BGM_01);
+		sound.PauseAll(true);
+		Assert.False(sound.CheckPlay("Game"));
+		sound.PauseAll(false);
+		Assert.Contains(sound.m_Object, o => o.IsSounKind(SoundManager.SOUND_KIND.BGM_01) && o.IsSoundName("Game"));
+		Assert.False(sound.FadeBGM(12345));
+
+		// A slot that played a one-shot keeps the looping clip it switches to
+		SoundObject slot = System.Array.Find(sound.m_Object, o => o.IsReady());
+		slot.Init(sound.GetSESource());
+		slot.Play(SoundManager.SOUND_KIND.SE, "OK", AudioClip.Create("ok", 0.5f), 0f, 1f, false);
+		slot.Fade2BGM("Loop", AudioClip.Create("loop", 2f), 0.5f, 1f, SoundManager.SOUND_KIND.SE);
+		Harness.Frames(120);
+		Assert.True(sound.CheckPlay("Loop"));
 	}
 
 	[Fact]
@@ -99,6 +115,16 @@ public class SoundTests
 		Assert.False(sound.CheckPlay("OK"));
 		Assert.True(source == null);
 
+		// Paused and resumed after the source has finished it (pitch 3): not replayed, still freed
+		handle = sound.PlaySE("OK");
+		source = Source(handle);
+		sound.SetPitch(handle, 3f);
+		Harness.Frames(15);
+		Assert.True(sound.PauseSE(handle, true) && sound.PauseSE(handle, false));
+		Assert.False(source.isPlaying);
+		Harness.Frames(16);
+		Assert.True(source == null);
+
 		// Stopped by handle, by name, by kind, and released
 		Assert.True(sound.StopSE(sound.PlaySE("OK")));
 		Assert.False(sound.CheckPlay("OK"));
@@ -110,6 +136,8 @@ public class SoundTests
 		Assert.False(sound.CheckPlay("OK"));
 		Assert.True(sound.ReleaseSE("OK"));
 		Assert.Equal(0, sound.PlaySE("OK"));
+		Assert.True(sound.LoadSE("OK", "ok"));
+		Assert.NotEqual(0, sound.PlaySE("OK"));
 	}
 
 	[Fact]
@@ -147,6 +175,8 @@ public class SoundTests
 		SoundManager sound = EnterPlay();
 		SaveData.SystemSaveData.SEEnabled = false;
 		Assert.Equal(0, sound.PlaySE("OK"));
+		Assert.Equal(0f, sound.GetVolume(0));
+		Assert.False(sound.StopSE(0));
 		SaveData.SystemSaveData.BGEnabled = false;
 		Assert.Equal(SoundManager.ERROR_HANDLE, sound.PlayBGM("Game"));
 		Assert.False(sound.FadeBGM("Game"));
