@@ -681,10 +681,9 @@ public class RankingController : MonoBehaviour
 	{
 		string created_user_key = m_EncryptedUniqueId;
 		int point = SaveData.SystemSaveData.CurrentRankingPoint;
-		string create_user_name = userName;
 		string track_record = ( (int)SaveData.SystemSaveData.TrackRecord ).ToString();
 
-		sendData2( created_user_key, point, create_user_name, track_record, 0 );
+		sendData2( created_user_key, point, userName, track_record, 0 );
 	}
 	public void sendData()
 	{

@@ -156,7 +156,7 @@ public static class SaveData
     {
         //システムデータは必ずロードする
         SystemSaveField temp;
-        temp = (SystemSaveField)SerializeHelper.Deserialize<SystemSaveField>( CreateSystemSaveDataKey() );
+        temp = SerializeHelper.Deserialize<SystemSaveField>( CreateSystemSaveDataKey() );
 
         // When nothing is stored under the key, the current in-memory defaults are kept.
         if( temp != null )
@@ -168,7 +168,7 @@ public static class SaveData
     public static T Load<T>() where T : class
     {
         SystemSaveField temp;
-        temp = (SystemSaveField)SerializeHelper.Deserialize<SystemSaveField>( CreateSystemSaveDataKey() );
+        temp = SerializeHelper.Deserialize<SystemSaveField>( CreateSystemSaveDataKey() );
 
         //システムデータは必ずロードする
         if( temp != null )

@@ -72,8 +72,7 @@ public class Stage : MonoBehaviour {
 		GameObject[] go = GameObject.FindGameObjectsWithTag ("Player");
 		// Only the first "Player" object is paused, and at least one must exist.
 		for(int i=0; i<1; i++) {
-			GameObject clone = go [i];
-			clone.GetComponent<GameState_Play> ().SetIsPause (true);
+			go [i].GetComponent<GameState_Play> ().SetIsPause (true);
 		}
 		// Time is frozen before the pause scene loads, so time-scaled tweens and Invokes stop too.
 		Time.timeScale = 0;
