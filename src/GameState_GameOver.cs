@@ -30,24 +30,24 @@ public class GameState_GameOver : State<GameController>
 		m_Flag = false;
 		Debug.Log("game over");
 		unlockFlag = false;
-		string HiSCORE;
+		string stageHiScore;
 		// Stage 2 keeps its record under ExHighScore, and all other stages under HiScore. Stages 1
 		// and 2 show the second button.
 		if(PlayerPrefs.GetInt("Stage") == 1)
 		{
-			HiSCORE = "HiScore";
+			stageHiScore = "HiScore";
 			Button[0].active = false;
 			Button[1].active = true;
 		}
 		else if(PlayerPrefs.GetInt("Stage") == 2)
 		{
-			HiSCORE = "ExHighScore";
+			stageHiScore = "ExHighScore";
 			Button[0].active = false;
 			Button[1].active = true;
 		}
 		else
 		{
-			HiSCORE = "HiScore";
+			stageHiScore = "HiScore";
 			Button[0].active = true;
 			Button[1].active = false;
 		}
@@ -56,7 +56,7 @@ public class GameState_GameOver : State<GameController>
 		Sprite1 = NewRecord.GetComponent<UISprite>();
 		Sprite2 = NewRecord2.GetComponent<UISprite>();
 		// Stage 0 always shows the record effect but never writes a high score.
-		if(score > PlayerPrefs.GetInt(HiSCORE) || PlayerPrefs.GetInt("Stage") == 0)
+		if(score > PlayerPrefs.GetInt(stageHiScore) || PlayerPrefs.GetInt("Stage") == 0)
 		{
 			if(PlayerPrefs.GetInt("Stage") == 0)
 			{
@@ -69,7 +69,7 @@ public class GameState_GameOver : State<GameController>
 			}
 			else
 			{
-				PlayerPrefs.SetInt(HiSCORE, score);
+				PlayerPrefs.SetInt(stageHiScore, score);
 			}
 			NewRecord.active = true;
 			NewRecord.transform.localScale = new Vector3(1080f, 1080f, 1f);

@@ -121,18 +121,18 @@ public class Result : MonoBehaviour {
 			iTween.ScaleTo(NewRecord2,iTween.Hash("x", 1f, "y", 1f, "time", 1f));
 
 			//リボン演出
-			float x = 0.8f;
+			float ribbonTime = 0.8f;
 			// Ribbons are set to their full pixel size first so the tween has a start size. Pieces
 			// 1 and 4 collapse vertically, 2 and 5 horizontally.
 			Ribbon[1].transform.localScale = new Vector3(300,145,1);
-			iTween.ScaleTo(Ribbon[1], iTween.Hash ("y", 0.001f, "time", x, "delay", 0.2f, "easetype", iTween.EaseType.linear));
+			iTween.ScaleTo(Ribbon[1], iTween.Hash ("y", 0.001f, "time", ribbonTime, "delay", 0.2f, "easetype", iTween.EaseType.linear));
 			Ribbon [2].transform.localScale = new Vector3(214,208,1);
-			iTween.ScaleTo(Ribbon [2], iTween.Hash ("x", 0.001f,"time", x, "delay", 0.2f, "easetype", iTween.EaseType.linear));
+			iTween.ScaleTo(Ribbon [2], iTween.Hash ("x", 0.001f,"time", ribbonTime, "delay", 0.2f, "easetype", iTween.EaseType.linear));
 
 			Ribbon[4].transform.localScale = new Vector3(300,145,1);
-			iTween.ScaleTo(Ribbon[4], iTween.Hash ("y", 0.001f,"time", x,"delay", 0.2f, "easetype", iTween.EaseType.linear));
+			iTween.ScaleTo(Ribbon[4], iTween.Hash ("y", 0.001f,"time", ribbonTime,"delay", 0.2f, "easetype", iTween.EaseType.linear));
 			Ribbon[5].transform.localScale = new Vector3(214,208,1);
-			iTween.ScaleTo(Ribbon[5], iTween.Hash ("x", 0.001f,"time", x, "delay", 0.2f, "easetype", iTween.EaseType.linear));
+			iTween.ScaleTo(Ribbon[5], iTween.Hash ("x", 0.001f,"time", ribbonTime, "delay", 0.2f, "easetype", iTween.EaseType.linear));
 
 			// 1.2s is the 0.2s delay plus the 0.8s collapse plus margin, so the ribbons are hidden
 			// after the tween ends.

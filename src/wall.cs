@@ -81,7 +81,7 @@ public class wall : MonoBehaviour {
 
 		}
 	}
-	IEnumerator GameOver(Collision other2){
+	IEnumerator GameOver(Collision other){
 		yield return new WaitForSeconds (0.2f);
 		// ハイスコアを保存
 		if (PlayerPrefs.GetInt ("Stage", 0) != 0) {
@@ -89,14 +89,14 @@ public class wall : MonoBehaviour {
 			PlayerPrefs.Save ();
 
 			// プレイヤーが順番通りに生成されていないかもしれない
-			if ((other2.gameObject).name == "Player1" || (other2.gameObject).name == "Player1(Clone)") {
-				GameObject ins = Instantiate (gameOver_b, new Vector3 (other2.transform.position.x, other2.transform.position.y, other2.transform.position.z - 2), Quaternion.identity) as GameObject;
+			if (other.gameObject.name == "Player1" || other.gameObject.name == "Player1(Clone)") {
+				GameObject ins = Instantiate (gameOver_b, new Vector3 (other.transform.position.x, other.transform.position.y, other.transform.position.z - 2), Quaternion.identity) as GameObject;
 				Destroy (ins, 2.0f);
 			} else {
-				GameObject ins = Instantiate (gameOver_r, new Vector3 (other2.transform.position.x, other2.transform.position.y, other2.transform.position.z - 2), Quaternion.identity) as GameObject;
+				GameObject ins = Instantiate (gameOver_r, new Vector3 (other.transform.position.x, other.transform.position.y, other.transform.position.z - 2), Quaternion.identity) as GameObject;
 				Destroy (ins, 2.0f);
 			}
-			Destroy (other2.gameObject);
+			Destroy (other.gameObject);
 			GameOverSEController.gameOver ();
 			GameController.SetPause (true);
 		}
