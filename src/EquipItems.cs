@@ -18,7 +18,7 @@ public class EquipItems : MonoBehaviour
 			if (eq == null) eq = gameObject.AddComponent<InvEquipment>(); 
 
 			// The integer Random.Range excludes its upper bound, so quality is 0–11.
-			var max = 12;
+			var max = (int)InvGameItem.Quality._LastDoNotUse;
 
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
 			{

@@ -16,7 +16,7 @@ public class EquipRandomItem : MonoBehaviour
 		var items = InvDatabase.list[0].items;
 		if (items.Count == 0) return;
 
-		var max = 12;
+		var max = (int)InvGameItem.Quality._LastDoNotUse;
 
 		// In this example all items are added to the first database, and all of them are equippable.
 		// If you want a more sophisticated approach where you can equip only certain items in certain

@@ -142,7 +142,7 @@ public class RankingController : MonoBehaviour
 		form.AddField( "app_id", appId );
 		form.AddField( "ranking_id", rankingId );
 		form.AddField( "ranking_type", rankingType );
-		form.AddField( "ranking_term", 0 );
+		form.AddField( "ranking_term", (int)RANKING_TERM.TOTAL );
 		form.AddField( "order", order );
 		form.AddField( "limit", limit );
 
@@ -246,7 +246,7 @@ public class RankingController : MonoBehaviour
 				form.AddField( "app_id", appId );
 				form.AddField( "ranking_id", rankingId );
 				form.AddField( "ranking_type", rankingType );
-				form.AddField( "ranking_term", 2 );
+				form.AddField( "ranking_term", (int)RANKING_TERM.WEEKLY );
 				form.AddField( "order", order );
 				form.AddField( "limit", limit );
 				www = new WWW( url, form );
@@ -388,7 +388,7 @@ public class RankingController : MonoBehaviour
 		form.AddField( "app_id", appId );
 		form.AddField( "ranking_id", rankingId );
 		form.AddField( "ranking_type", rankingType );
-		form.AddField( "ranking_term", 0 );
+		form.AddField( "ranking_term", (int)RANKING_TERM.TOTAL );
 		form.AddField( "order", order );
 		form.AddField( "limit", limit );
 
@@ -494,7 +494,7 @@ public class RankingController : MonoBehaviour
 				form.AddField( "app_id", appId );
 				form.AddField( "ranking_id", rankingId );
 				form.AddField( "ranking_type", rankingType );
-				form.AddField( "ranking_term", 2 );
+				form.AddField( "ranking_term", (int)RANKING_TERM.WEEKLY );
 				form.AddField( "order", order );
 				form.AddField( "limit", limit );
 				www = new WWW( url, form );

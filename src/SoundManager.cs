@@ -177,9 +177,8 @@ public class SoundManager : MonoBehaviour {
 
 	private SoundSetting GetSoundSetting(string key, SOUND_KIND kind)
 	{
-		// MAX_BGM_NUM is the same value as SE, so this branch reads the SE table and every other
-		// kind reads the BGM table.
-		if(kind == SOUND_KIND.MAX_BGM_NUM){
+		// SE reads the SE table and every other kind reads the BGM table.
+		if(kind == SOUND_KIND.SE){
 			if(!m_SEs.ContainsKey(key)) return null;
 			return m_SEs[key];
 		}else{
@@ -336,7 +335,7 @@ public class SoundManager : MonoBehaviour {
 		    t < 0.5 )
 		    	return 0;
 		
-		SoundSetting setting = GetSoundSetting(key, SOUND_KIND.MAX_BGM_NUM);
+		SoundSetting setting = GetSoundSetting(key, SOUND_KIND.SE);
 		if( setting == null ) return ret;
 		
 		if( setting.Clip == null ) return ret;
@@ -347,7 +346,7 @@ public class SoundManager : MonoBehaviour {
 			obj = m_Object[i];
 
 			if( obj.IsReady() == true ) continue;
-			if( obj.IsSounKind( SOUND_KIND.MAX_BGM_NUM ) == false ) continue;
+			if( obj.IsSounKind( SOUND_KIND.SE ) == false ) continue;
 			
 		}
 
@@ -355,7 +354,7 @@ public class SoundManager : MonoBehaviour {
 		if( workObject == null ) return ret;
 		
 		if( workObject.Init( m_SESource ) == false ) return ret;
-		if( workObject.Play( SOUND_KIND.MAX_BGM_NUM ,key,  setting.Clip, fadeTime, volume < 0.0f ? setting.Volume : volume, loop  ) == false ) return ret;
+		if( workObject.Play( SOUND_KIND.SE ,key,  setting.Clip, fadeTime, volume < 0.0f ? setting.Volume : volume, loop  ) == false ) return ret;
 		
 		return workObject.GetHandle();
 	}
@@ -379,7 +378,7 @@ public class SoundManager : MonoBehaviour {
 		SoundObject	obj = GetSoundObject(handle);
 		if(obj == null) return false;
 
-		obj.Stop( SOUND_KIND.MAX_BGM_NUM, fade );
+		obj.Stop( SOUND_KIND.SE, fade );
 		return true;
 	}
 
@@ -451,7 +450,7 @@ public class SoundManager : MonoBehaviour {
 			
 			if( obj.IsSoundName( str ) == true )
 			{
-				obj.Stop( SOUND_KIND.MAX_BGM_NUM, fade );
+				obj.Stop( SOUND_KIND.SE, fade );
 			}
 		}
 	}

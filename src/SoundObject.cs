@@ -231,9 +231,9 @@ public class SoundObject{
 
 		// 手動でOneShot再生をするらしい
 		bool oneShot = false;
-		// Manual one-shot applies only to a non-looping MAX_BGM_NUM sound. Its end is detected
+		// Manual one-shot applies only to a non-looping SE sound. Its end is detected
 		// when m_PlayTime reaches clip.length.
-		if(kind == SoundManager.SOUND_KIND.MAX_BGM_NUM && loop == false) {
+		if(kind == SoundManager.SOUND_KIND.SE && loop == false) {
 			oneShot = true;
 		}
 

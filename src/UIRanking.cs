@@ -37,9 +37,9 @@ public class UIRanking : UIController
 	private	UIGrid					m_UIGrid = null;		
 	private	UIDraggablePanel		m_DraggablePanel = null;
 	/// <summary>
-	/// Fixed at 100 to match RANKING_LIST_NUM; slots stay null if a panel fails to instantiate.
+	/// Slots stay null if a panel fails to instantiate.
 	/// </summary>
-	private UIRankingPanel[]		m_RankingPanelList = new UIRankingPanel[100];
+	private UIRankingPanel[]		m_RankingPanelList = new UIRankingPanel[RANKING_LIST_NUM];
 
 	private int rankingMode = 0;
 	private UISprite NormalSprite;
@@ -61,7 +61,7 @@ public class UIRanking : UIController
 	/// <summary>
 	/// One icon per track record value, 0 to 10, looked up under "Panel Middle/Icon".
 	/// </summary>
-	private GameObject[] m_MyTrackRecords = new GameObject[11];
+	private GameObject[] m_MyTrackRecords = new GameObject[(int)SaveData.TRACK_RECORD.MAX_NUM];
 
 
 	protected override void OnEnter()
@@ -159,7 +159,7 @@ public class UIRanking : UIController
 		Transform my_panel_transform = transform.FindChild("Panel Middle/Icon");
  
 		if(my_panel_transform != null){
-			for(int i = 0; i < 11; ++i){
+			for(int i = 0; i < (int)SaveData.TRACK_RECORD.MAX_NUM; ++i){
 				// FindChild on a missing sprite throws before the null check, so all eleven rank
 				// sprites must exist.
 				m_MyTrackRecords[i] = my_panel_transform.FindChild("Sprite (rank_" + i.ToString("D2") + ")").gameObject;
@@ -223,7 +223,7 @@ public class UIRanking : UIController
 		}
 
 		// 自分のトラックレコードアイコンを足す
-		if((int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < 11 && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null) {		
+		if((int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < (int)SaveData.TRACK_RECORD.MAX_NUM && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null) {		
 			NGUITools.SetActive(m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord], true);
 		}
 
@@ -263,7 +263,7 @@ public class UIRanking : UIController
 		m_MyHighScoreLabel.text = "SCORE : " + colorSelf + SaveData.SystemSaveData.CurrentRankingPoint + "[-]";
 		
 		// 自分のトラックレコードアイコンを足す
-		if((int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < 11 && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null) {		
+		if((int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < (int)SaveData.TRACK_RECORD.MAX_NUM && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null) {		
 			NGUITools.SetActive(m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord], true);
 		}
 		
@@ -290,7 +290,7 @@ public class UIRanking : UIController
 		m_MyHighScoreLabel.text = "SCORE : " + colorSelf + SaveData.SystemSaveData.CurrentRankingPoint2 + "[-]";
 		
 		// 自分のトラックレコードアイコンを足す
-		if((int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < 11 && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null) {		
+		if((int)SaveData.SystemSaveData.TrackRecord > -1 && (int)SaveData.SystemSaveData.TrackRecord < (int)SaveData.TRACK_RECORD.MAX_NUM && m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null) {		
 			NGUITools.SetActive(m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord], true);
 		}
 		
