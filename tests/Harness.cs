@@ -57,13 +57,22 @@ public static class Harness
 		Frames(80);
 	}
 
-	// As wall.cs opens it after a miss.
+	/// <summary>
+	/// A fresh start, then the title's play button: the Play scene with the app's lasting objects, at the menu.
+	/// </summary>
+	public static string StartToMenu(string saveDir = null)
+	{
+		saveDir = StartApp(saveDir);
+		Tap("/Title/Button Normal");
+		Frames(2);
+		return saveDir;
+	}
+
+	// The result screen of a stage's run, as the UI manager opens it.
 	public static void ShowResult(int stage, int score)
 	{
 		PlayerPrefs.SetInt("Stage", stage);
-		PlayerPrefs.SetInt("Score", score);
-		PlayerPrefs.SetInt("ResultState", 1);
-		App.UI.GameOver.Open();
+		App.UI.CreateResult(score.ToString(), 0, false);
 		Frames(1);
 	}
 

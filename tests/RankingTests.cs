@@ -14,10 +14,8 @@ public class RankingTests
 	// At the menu with an empty server; a name as if registered before.
 	static string ToMenu(string name = null)
 	{
-		string save = Harness.StartApp();
+		string save = Harness.StartToMenu();
 		Harness.Server.Clear();
-		Harness.Tap("/Title/Button Normal");
-		Harness.Frames(2);
 		SaveData.SystemSaveData.UserName = name;
 		return save;
 	}
@@ -59,6 +57,15 @@ public class RankingTests
 	{
 		string row = GRID + i.ToString("D2");
 		return Harness.Find(RANK + row) == null ? null : Text(row + "/Name") + " " + Text(row + "/Score");
+	}
+
+	// The game's API address then leads to a port where no server answers.
+	static void PointAtAStoppedServer()
+	{
+		RankingServer stopped = new RankingServer();
+		stopped.Start();
+		Property.ApiUrl = stopped.Url;
+		stopped.Stop();
 	}
 
 	static string Stored(int rankingId)
@@ -229,10 +236,7 @@ public class RankingTests
 
 		// a failed reading leaves the hard tab with the hard lists
 		Push("Tab Normal");
-		RankingServer stopped = new RankingServer();
-		stopped.Start();
-		Property.ApiUrl = stopped.Url;
-		stopped.Stop();
+		PointAtAStoppedServer();
 		Push("Tab Hard");
 		Property.ApiUrl = Harness.Server.Url;
 		Push("Button Weekly", 1);
@@ -297,10 +301,7 @@ public class RankingTests
 		Native.Network = true;
 		Assert.Contains("\"status\":false", Stored(0));
 
-		RankingServer stopped = new RankingServer();
-		stopped.Start();
-		Property.ApiUrl = stopped.Url;
-		stopped.Stop();
+		PointAtAStoppedServer();
 		Native.LastMessageTitle = null;
 		Push("Tab Normal");
 		Assert.Equal("Network error", Native.LastMessageTitle);

@@ -7,14 +7,6 @@ public class SaveRewardShareTests
 {
 	const string UI = "/ApplicationManager/UI Root/";
 
-	// The app's lasting objects come with the Play scene: the title's play button opens the menu.
-	static void StartToMenu(string saveDir = null)
-	{
-		Harness.StartApp(saveDir);
-		Harness.Tap("/Title/Button Normal");
-		Harness.Frames(2);
-	}
-
 	static int Tracked(string page)
 	{
 		return Native.TrackedPages.Count(p => p == page);
@@ -23,16 +15,14 @@ public class SaveRewardShareTests
 	[Fact]
 	public void SaveDataSurvivesRestart()
 	{
-		string dir = Harness.StartApp();
-		Harness.Tap("/Title/Button Normal");
-		Harness.Frames(2);
+		string dir = Harness.StartToMenu();
 		Harness.Tap(UI + "Menu/Button Ranking");
 		Harness.Find(UI + "RegisterRanking/Input/Label").GetComponent<UILabel>().text = "Tester";
 		Harness.Tap(UI + "RegisterRanking/Button OK");
 		CustomSaveData.save_field.tutorialFlag = true;
 		CustomSaveData.Save();
 
-		StartToMenu(dir);
+		Harness.StartToMenu(dir);
 		Assert.Equal("Tester", SaveData.SystemSaveData.UserName);
 		Assert.Equal(2, SaveData.SystemSaveData.PlayCount);
 		Assert.True(CustomSaveData.save_field.tutorialFlag);
@@ -41,16 +31,14 @@ public class SaveRewardShareTests
 	[Fact]
 	public void CustomDataOfAnotherVersionReadsAsDefaults()
 	{
-		string dir = Harness.StartApp();
-		Harness.Tap("/Title/Button Normal");
-		Harness.Frames(2);
+		string dir = Harness.StartToMenu();
 		CustomSaveData.save_field.reviewFlag = true;
 		CustomSaveData.Save();
 		string version = Property.SAVE_VERSION;
 		try
 		{
 			Property.SAVE_VERSION = version + "1";
-			StartToMenu(dir);
+			Harness.StartToMenu(dir);
 			Assert.Null(SaveData.Load<CustomSaveData.SaveField>());
 			Assert.False(CustomSaveData.save_field.reviewFlag);
 		}
@@ -63,7 +51,7 @@ public class SaveRewardShareTests
 	[Fact]
 	public void ReviewAndClearDialogsAnswerThroughTheirButtons()
 	{
-		StartToMenu();
+		Harness.StartToMenu();
 		int ran = 0;
 		RewardManager.I.ShowReviewRewardDialog(0.5f, "Rate it?", () => ran++);
 		Harness.Frames(40);
@@ -85,7 +73,7 @@ public class SaveRewardShareTests
 	[Fact]
 	public void RewardTimingRules()
 	{
-		StartToMenu();
+		Harness.StartToMenu();
 		RewardManager reward = RewardManager.I;
 		int ran = 0;
 		SaveData.SystemSaveData.PlayCount = 7;

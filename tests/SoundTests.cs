@@ -6,9 +6,7 @@ public class SoundTests
 	// The Play scene with the System scene merged, the sound manager started.
 	static SoundManager EnterPlay()
 	{
-		Harness.StartApp();
-		Harness.Tap("/Title/Button Normal");
-		Harness.Frames(2);
+		Harness.StartToMenu();
 		return App.Sound;
 	}
 
